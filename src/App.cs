@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.Samples.SampleAppCE.Controls;
-using Brimeto.Ssi.Samples.SampleAppCE.Forms.GNSS;
-using Brimeto.Ssi.Samples.SampleAppCE.Forms.TotalStation;
 
 namespace Brimeto.Ssi.Samples.SampleAppCE
 {

@@ -65,6 +65,9 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
       this.WindowState = FormWindowState.Maximized;
       InitializeComponent();
       this.listViewInterfaces.Visible = false;
+      // Without a window manager (Mono under Xvfb) a form is never activated, so the first show
+      // also runs the first-activation work; the flag in OnActivated keeps it to once.
+      Shown += (sender, e) => OnActivated(e);
       timerFunction.Enabled = true; //allows for form FireEvents etc to start working
     }
 

@@ -1,4 +1,4 @@
-namespace Brimeto.Ssi.Samples.SampleAppCE.Controls
+namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.BaseControls
 {
     partial class TargetControl
     {

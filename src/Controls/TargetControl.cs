@@ -1,9 +1,8 @@
-namespace Brimeto.Ssi.Samples.SampleAppCE.Controls
+namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.BaseControls
 {
 	using System.Collections.Generic;
 	using System.Windows.Forms;
 	using Brimeto.Ssi.Components.ControlBuilder;
-	using Brimeto.Ssi.Components.ControlBuilder.BaseControls;
 	using Brimeto.Ssi.Components.ControlBuilder.CE;
 	using Brimeto.Ssi.Components.TargetConfiguration;
 	using Brimeto.Ssi.Interfaces.TotalStation.Targets;

@@ -1,5 +1,4 @@
 using System;
-using Brimeto.Ssi.Display;
 
 namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 {

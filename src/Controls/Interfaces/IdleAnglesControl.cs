@@ -65,6 +65,13 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 			});
 		}
 
+		private void ButtonStartOnClick(object sender, EventArgs e)
+		{
+			SetStatusBegin("Start streaming idle angles");
+			_idleAngles.BeginStartStreamingIdleAngles(
+				CreateStatusAsyncCallback("Start streaming idle angles", _idleAngles.EndStartStreamingIdleAngles));
+		}
+
 		private void ButtonStopOnClick(object sender, EventArgs e)
 		{
 			SetStatusBegin("Stop streaming idle angles");

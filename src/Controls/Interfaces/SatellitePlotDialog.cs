@@ -7,7 +7,7 @@ using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
+namespace Brimeto.Ssi.Samples.SampleAppCE.Dialogs
 {
 	/// <summary>
 	/// A simple modal dialog box that shows a picture of a styrofoam dish with satellite positions projected on it

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Brimeto.Ssi.Components.Core;
 using Brimeto.Ssi.Components.Core.Formats;
-using Brimeto.Ssi.Interfaces.Exceptions;
 using Brimeto.Ssi.Interfaces.Servo;
 
 namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces

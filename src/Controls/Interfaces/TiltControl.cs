@@ -121,6 +121,18 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
             _tilt.BeginGetTilt(TiltOnGetTiltCompleted);
         }
 
+        private void ButtonStreamStartOnClick(object sender, EventArgs e)
+        {
+            SetStatusBegin("Start streaming tilt");
+            _tilt.BeginStartStreamingTilt(CreateStatusAsyncCallback("Start streaming tilt", _tilt.EndStartStreamingTilt));
+        }
+
+        private void ButtonStreamStopOnClick(object sender, EventArgs e)
+        {
+            SetStatusBegin("Stop streaming tilt");
+            _tilt.BeginStopStreamingTilt(CreateStatusAsyncCallback("Stop streaming tilt", _tilt.EndStopStreamingTilt));
+        }
+
         private void TiltOnGetTiltCompleted(IAsyncResult ar)
         {
             this.SafeInvoke(() =>

@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
-using Brimeto.Ssi.Core.Extensions;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 
 namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 {
     internal partial class TrackingControl : StatusControl
     {
+        private const string StartTrackingOperation = "Start tracking";
         private const string StopTrackingOperation = "Stop tracking";
         private const string NewTrackingObservationsEvent = "New Tracking Observations";
         private readonly ISsiTracking _tracking;
@@ -110,6 +110,12 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         {
             this.SafeInvoke(() => { textBoxTrackingState.Text = e.TrackingState.ToString(); }
                         );
+        }
+
+        private void ButtonStartOnClick(object sender, EventArgs e)
+        {
+            SetStatusBegin(StartTrackingOperation);
+            _tracking.BeginStartTracking(CreateStatusAsyncCallback(StartTrackingOperation, _tracking.EndStartTracking));
         }
 
         private void ButtonStopOnClick(object sender, EventArgs e)

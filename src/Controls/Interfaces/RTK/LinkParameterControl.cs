@@ -67,6 +67,14 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK
         }
 
         /// <summary>
+        /// Link parameter of the link type held in <see cref="Control.Tag"/>.
+        /// </summary>
+        public virtual ILinkParameter LinkParameter
+        {
+            get { return Interface.CreateLinkParameter((LinkParameterType)Tag); }
+        }
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         protected LinkParameterControl(ISsiRtkSurvey _interface, ControlStatusUpdate controlStatusUpdate)

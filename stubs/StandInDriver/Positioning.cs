@@ -1,0 +1,266 @@
+// Stand-in instrument (see README): GNSS positioning. Each non-blank line of the file named by
+// SSI_MOCK_POSITIONS is "latitude°,longitude°,height m,horizontal precision m,satellites,HDOP"
+// (invariant culture); while positioning streams, one line a second is sent, in a loop. Without
+// the variable nothing is sent.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Brimeto.Ssi.Interfaces;
+using Brimeto.Ssi.Interfaces.Gnss;
+using Brimeto.Ssi.Interfaces.Gnss.Positioning;
+
+namespace Brimeto.Ssi.Driver.StandIn
+{
+  /// <summary>One line of the positions file; latitude and longitude in degrees.</summary>
+  internal sealed class Position
+  {
+    public double Latitude;
+    public double Longitude;
+    public double Height;
+    public double HorizontalPrecision;
+    public int Satellites;
+    public double Hdop;
+
+    /// <exception cref="FormatException">The line does not hold the six fields.</exception>
+    public static Position Parse(string line)
+    {
+      var fields = line.Split(',');
+      if (fields.Length != 6)
+        throw new FormatException(string.Format(
+          "\"{0}\" is not latitude,longitude,height,horizontal precision,satellites,HDOP.", line));
+      var culture = CultureInfo.InvariantCulture;
+      return new Position
+      {
+        Latitude = double.Parse(fields[0], NumberStyles.Float, culture),
+        Longitude = double.Parse(fields[1], NumberStyles.Float, culture),
+        Height = double.Parse(fields[2], NumberStyles.Float, culture),
+        HorizontalPrecision = double.Parse(fields[3], NumberStyles.Float, culture),
+        Satellites = int.Parse(fields[4], NumberStyles.Integer, culture),
+        Hdop = double.Parse(fields[5], NumberStyles.Float, culture)
+      };
+    }
+  }
+
+  internal sealed class Positioning : SensorPart, ISsiPositioning
+  {
+    public const string PositionsVariable = "SSI_MOCK_POSITIONS";
+
+    /// <summary>GPS time runs ahead of UTC by the leap seconds since 1980.</summary>
+    public const int GpsUtcOffset = 18;
+
+    public static readonly TimeSpan Interval = TimeSpan.FromSeconds(1);
+
+    private readonly object _sync = new object();
+    private Timer _timer;
+    private Position[] _positions;
+    private int _next;
+    private Position _last;
+
+    public Positioning(StandInSensor sensor)
+      : base(sensor)
+    {
+    }
+
+    public event EventHandler<PositioningObservationEventArgs> NewPositioningObservations;
+    public event EventHandler<StreamingStateChangedEventArgs> StreamingStateChanged;
+
+    public StreamingState CurrentStreamingState
+    {
+      get
+      {
+        lock (_sync)
+          return _timer != null ? StreamingState.Started : StreamingState.Stopped;
+      }
+    }
+
+    /// <summary>The position sent last, or null before the first.</summary>
+    public Position LastPosition
+    {
+      get
+      {
+        lock (_sync)
+          return _last;
+      }
+    }
+
+    public IPositioningParameter CreatePositioningParameter(PositioningParameterType type)
+    {
+      if (type != PositioningParameterType.MotionState)
+        throw new NotSupportedException(string.Format("Positioning takes no {0} parameter.", type));
+      return new MotionStateParameter();
+    }
+
+    /// <summary>Starts streaming; while it streams already, it goes on as it is.</summary>
+    /// <exception cref="IOException">The positions file cannot be read.</exception>
+    /// <exception cref="FormatException">A line of the positions file is not a position.</exception>
+    public void StartPositioning(PositioningSettings settings)
+    {
+      if (settings == null)
+        throw new ArgumentNullException("settings");
+      Sensor.RequireConnected();
+      var positions = ReadPositions();
+      lock (_sync)
+      {
+        if (_timer != null)
+          return;
+        _positions = positions;
+        _next = 0;
+        _timer = new Timer(Send);
+        _timer.Change(TimeSpan.Zero, Timeout.InfiniteTimeSpan);
+      }
+      Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+    }
+
+    public void StopPositioning()
+    {
+      Sensor.RequireConnected();
+      Stop();
+    }
+
+    public IAsyncResult BeginStartPositioning(PositioningSettings settings, AsyncCallback callback)
+    {
+      return Async.Begin(() => StartPositioning(settings), callback);
+    }
+
+    public void EndStartPositioning(IAsyncResult asyncResult)
+    {
+      Async.End(asyncResult);
+    }
+
+    public IAsyncResult BeginStopPositioning(AsyncCallback callback)
+    {
+      return Async.Begin(StopPositioning, callback);
+    }
+
+    public void EndStopPositioning(IAsyncResult asyncResult)
+    {
+      Async.End(asyncResult);
+    }
+
+    public override void Stop()
+    {
+      lock (_sync)
+      {
+        if (_timer == null)
+          return;
+        _timer.Dispose();
+        _timer = null;
+      }
+      Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+    }
+
+    private static Position[] ReadPositions()
+    {
+      var file = Environment.GetEnvironmentVariable(PositionsVariable);
+      if (string.IsNullOrEmpty(file))
+        return new Position[0];
+      return File.ReadAllLines(file)
+                 .Where(line => line.Trim().Length > 0)
+                 .Select(Position.Parse)
+                 .ToArray();
+    }
+
+    /// <summary>Sends the next position, then arms the timer for the one after.</summary>
+    private void Send(object timer)
+    {
+      Position position;
+      lock (_sync)
+      {
+        if (_timer != timer || _positions.Length == 0)
+          return;
+        position = _positions[_next];
+        _next = (_next + 1) % _positions.Length;
+        _last = position;
+      }
+      Raise(NewPositioningObservations, new PositioningObservationEventArgs(new Observations(position, DateTime.UtcNow)));
+      lock (_sync)
+      {
+        if (_timer == timer)
+          _timer.Change(Interval, Timeout.InfiniteTimeSpan);
+      }
+    }
+
+    private sealed class MotionStateParameter : IPositioningParameterMotionState
+    {
+      public MotionState State { get; set; }
+    }
+
+    /// <summary>
+    /// The observations one position gives. What the file does not hold (vertical precision,
+    /// VDOP, PDOP) is not a number.
+    /// </summary>
+    private sealed class Observations : IObservationContainer, ICoordinateObservation, IPrecisionObservation,
+                                        ISatellitesObservation, IDilutionOfPrecisionObservation, IGpsTimeObservation
+    {
+      private static readonly Dictionary<ObservationType, Type> Types = new Dictionary<ObservationType, Type>
+      {
+        { ObservationType.Coordinate, typeof(ICoordinateObservation) },
+        { ObservationType.Precision, typeof(IPrecisionObservation) },
+        { ObservationType.Satellites, typeof(ISatellitesObservation) },
+        { ObservationType.DilutionOfPrecision, typeof(IDilutionOfPrecisionObservation) },
+        { ObservationType.GpsTime, typeof(IGpsTimeObservation) }
+      };
+
+      private readonly Position _position;
+
+      public Observations(Position position, DateTime utc)
+      {
+        _position = position;
+        Coordinates = new Coordinates(position.Longitude * Math.PI / 180, position.Latitude * Math.PI / 180, position.Height);
+        GpsTime = utc.AddSeconds(GpsUtcOffset);
+      }
+
+      public Coordinates Coordinates { get; private set; }
+      public DateTime GpsTime { get; private set; }
+
+      public double HorizontalPrecision
+      {
+        get { return _position.HorizontalPrecision; }
+      }
+
+      public double VerticalPrecision
+      {
+        get { return double.NaN; }
+      }
+
+      public int NumberOfSatellites
+      {
+        get { return _position.Satellites; }
+      }
+
+      public double HDOP
+      {
+        get { return _position.Hdop; }
+      }
+
+      public double VDOP
+      {
+        get { return double.NaN; }
+      }
+
+      public double PDOP
+      {
+        get { return double.NaN; }
+      }
+
+      int IGpsTimeObservation.GpsUtcOffset
+      {
+        get { return GpsUtcOffset; }
+      }
+
+      public bool HasObservation<T>(ObservationType type) where T : class
+      {
+        return GetObservation<T>(type) != null;
+      }
+
+      public T GetObservation<T>(ObservationType type) where T : class
+      {
+        Type observation;
+        return Types.TryGetValue(type, out observation) && observation == typeof(T) ? this as T : null;
+      }
+    }
+  }
+}

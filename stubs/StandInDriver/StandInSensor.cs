@@ -1,0 +1,309 @@
+// Stand-in instrument (see README): a GNSS receiver and a robotic total station in one sensor. It
+// keeps its state and answers from it; this part holds the connection and the sensor properties.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Brimeto.Ssi.Configuration;
+using Brimeto.Ssi.Connection;
+using Brimeto.Ssi.Interfaces.Gnss.SensorProperties;
+using Brimeto.Ssi.Interfaces.SensorProperties;
+
+namespace Brimeto.Ssi.Driver.StandIn
+{
+  public sealed class StandInSensor : ISensor, ISsiSensorProperties
+  {
+    /// <summary>How long a connect takes; it can be cancelled meanwhile.</summary>
+    public static readonly TimeSpan ConnectTime = TimeSpan.FromSeconds(1);
+
+    private const string SerialNumber = "SI000001";
+
+    private static readonly ConnectionType[] ConnectionTypes = { ConnectionType.Serial, ConnectionType.USB, ConnectionType.WiFi };
+
+    /// <summary>The parameters each connection type takes; the first listed is required, where the
+    /// type needs one.</summary>
+    private static readonly Dictionary<ConnectionType, ConnectionParameterType[]> ConnectionParameters =
+      new Dictionary<ConnectionType, ConnectionParameterType[]>
+      {
+        { ConnectionType.Serial, new[] { ConnectionParameterType.SerialSettings, ConnectionParameterType.SerialNumber } },
+        { ConnectionType.USB, new[] { ConnectionParameterType.SerialNumber, ConnectionParameterType.Pin } },
+        { ConnectionType.WiFi, new[] { ConnectionParameterType.IPInfo, ConnectionParameterType.SerialNumber, ConnectionParameterType.Pin } }
+      };
+
+    private readonly object _sync = new object();
+    private readonly Dictionary<object, object> _properties;
+    private readonly SensorPart[] _parts;
+    private ConnectionState _connectionState = ConnectionState.Disconnected;
+    private CancellationTokenSource _connecting;
+
+    public StandInSensor()
+    {
+      _properties = new Dictionary<object, object>
+      {
+        { SensorPropertyType.Name, new TextProperty("Stand-in") },
+        { SensorPropertyType.Model, new TextProperty("Stand-in GNSS and total station") },
+        { SensorPropertyType.SerialNumber, new TextProperty(SerialNumber) },
+        { SensorPropertyType.Firmware, new TextProperty(GetType().Assembly.GetName().Version.ToString()) },
+        { SensorPropertyType.FirmwareWarrantyDate, new DateProperty(new DateTime(2030, 12, 31)) },
+        { SensorPropertyTypeGnss.ReceiverId, new NumberProperty(1) },
+        { SensorPropertyTypeGnss.NumberOfChannels, new NumberProperty(72) }
+      };
+      Positioning = new Positioning(this);
+      _parts = new SensorPart[] { Positioning, new RtkSurvey(this) };
+    }
+
+    /// <summary>The GNSS receiver's positioning, whose last position the other GNSS parts use.</summary>
+    internal Positioning Positioning { get; private set; }
+
+    public event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
+
+    public ConnectionState ConnectionState
+    {
+      get
+      {
+        lock (_sync)
+          return _connectionState;
+      }
+    }
+
+    public T GetInterface<T>() where T : class
+    {
+      return this as T ?? _parts.OfType<T>().FirstOrDefault();
+    }
+
+    public T GetInterface<T>(string key) where T : class
+    {
+      return key == SensorPropertyInterfaces.SensorProperties ? GetInterface<T>() : null;
+    }
+
+    public TProp GetProperty<TProp>(SensorPropertyType<TProp> type) where TProp : class
+    {
+      object property;
+      return _properties.TryGetValue(type, out property) ? property as TProp : null;
+    }
+
+    public IEnumerable<ConnectionType> ListSupportedConnectionTypes()
+    {
+      return ConnectionTypes;
+    }
+
+    public DisconnectMode[] ListSupportedDisconnectModes()
+    {
+      return new[] { DisconnectMode.Normal, DisconnectMode.PowerOff };
+    }
+
+    public bool IsSupported(ConnectionType type, ConnectionParameterType parameter)
+    {
+      ConnectionParameterType[] parameters;
+      return ConnectionParameters.TryGetValue(type, out parameters) && parameters.Contains(parameter);
+    }
+
+    public IConnectionParameter CreateConnectionParameter(ConnectionParameterType type)
+    {
+      switch (type)
+      {
+        case ConnectionParameterType.Pin:
+          return new PinParameter();
+        case ConnectionParameterType.SerialNumber:
+          return new SerialNumberParameter();
+        case ConnectionParameterType.SerialSettings:
+          return new SerialSettingsParameter();
+        case ConnectionParameterType.IPInfo:
+          return new IPSettingsParameter();
+        default:
+          throw new NotSupportedException(string.Format("The sensor takes no {0} parameter.", type));
+      }
+    }
+
+    public IAsyncResult BeginConnect(ConnectionSettings settings, AsyncCallback callback)
+    {
+      if (settings == null)
+        throw new ArgumentNullException("settings");
+      CancellationTokenSource connecting;
+      lock (_sync)
+      {
+        if (_connectionState != ConnectionState.Disconnected)
+          throw new InvalidOperationException(string.Format("The sensor is {0}.", _connectionState));
+        _connectionState = ConnectionState.Connecting;
+        _connecting = connecting = new CancellationTokenSource();
+      }
+      return Async.Begin(() => Connect(settings, connecting.Token), callback);
+    }
+
+    public void EndConnect(IAsyncResult asyncResult)
+    {
+      Async.End(asyncResult);
+    }
+
+    /// <summary>Cancels a connect in progress; without one it does nothing.</summary>
+    public IAsyncResult BeginCancelConnect(AsyncCallback callback)
+    {
+      return Async.Begin(() =>
+      {
+        lock (_sync)
+        {
+          if (_connecting != null)
+            _connecting.Cancel();
+        }
+      }, callback);
+    }
+
+    public void EndCancelConnect(IAsyncResult asyncResult)
+    {
+      Async.End(asyncResult);
+    }
+
+    public IAsyncResult BeginDisconnect(DisconnectMode mode, AsyncCallback callback)
+    {
+      lock (_sync)
+      {
+        if (_connectionState != ConnectionState.Connected)
+          throw new InvalidOperationException(string.Format("The sensor is {0}.", _connectionState));
+        _connectionState = ConnectionState.Disconnecting;
+      }
+      return Async.Begin(() =>
+      {
+        OnConnectionStateChanged(ConnectionState.Disconnecting);
+        StopAll();
+        SetConnectionState(ConnectionState.Disconnected);
+      }, callback);
+    }
+
+    public void EndDisconnect(IAsyncResult asyncResult)
+    {
+      Async.End(asyncResult);
+    }
+
+    public void Dispose()
+    {
+      lock (_sync)
+      {
+        if (_connecting != null)
+          _connecting.Cancel();
+        _connectionState = ConnectionState.Disconnected;
+      }
+      StopAll();
+    }
+
+    private void Connect(ConnectionSettings settings, CancellationToken cancelled)
+    {
+      OnConnectionStateChanged(ConnectionState.Connecting);
+      try
+      {
+        CheckConnectionSettings(settings);
+        if (cancelled.WaitHandle.WaitOne(ConnectTime))
+          throw new OperationCanceledException("The connect was cancelled.");
+        SetConnectionState(ConnectionState.Connected);
+      }
+      catch
+      {
+        SetConnectionState(ConnectionState.Disconnected);
+        throw;
+      }
+      finally
+      {
+        lock (_sync)
+          _connecting = null;
+      }
+    }
+
+    /// <summary>
+    /// The type must be one the sensor offers, a parameter the type needs must be there, and a
+    /// serial number given must be this sensor's.
+    /// </summary>
+    private static void CheckConnectionSettings(ConnectionSettings settings)
+    {
+      ConnectionParameterType[] parameters;
+      if (!ConnectionParameters.TryGetValue(settings.Type, out parameters))
+        throw new NotSupportedException(string.Format("The sensor cannot be reached by {0}.", settings.Type));
+      var given = settings.Parameters.ToArray();
+      if (settings.Type == ConnectionType.Serial && !given.OfType<IConnectionParameterSerialSettings>().Any())
+        throw new ArgumentException("A serial connection needs the serial port.");
+      var ip = given.OfType<IConnectionParameterIPSettings>().FirstOrDefault();
+      if (settings.Type == ConnectionType.WiFi && (ip == null || string.IsNullOrEmpty(ip.Host)))
+        throw new ArgumentException("A WiFi connection needs the host of the sensor.");
+      var serialNumber = given.OfType<IConnectionParameterSerialNumber>().FirstOrDefault();
+      if (serialNumber != null && serialNumber.SerialNumber != SerialNumber)
+        throw new InvalidOperationException(string.Format("No sensor with serial number {0} on {1}.", serialNumber.SerialNumber, settings.Type));
+    }
+
+    internal void RequireConnected()
+    {
+      if (ConnectionState != ConnectionState.Connected)
+        throw new InvalidOperationException("The sensor is not connected.");
+    }
+
+    private void SetConnectionState(ConnectionState state)
+    {
+      lock (_sync)
+        _connectionState = state;
+      OnConnectionStateChanged(state);
+    }
+
+    private void OnConnectionStateChanged(ConnectionState state)
+    {
+      var handler = ConnectionStateChanged;
+      if (handler != null)
+        handler(this, new ConnectionStateChangedEventArgs(state));
+    }
+
+    /// <summary>Ends everything running when the connection ends.</summary>
+    private void StopAll()
+    {
+      foreach (var part in _parts)
+        part.Stop();
+    }
+
+    private sealed class TextProperty : ISensorNameProperty, ISensorModelProperty, ISensorSerialNumberProperty,
+                                        ISensorFirmwareProperty
+    {
+      public TextProperty(string value)
+      {
+        Value = value;
+      }
+
+      public string Value { get; private set; }
+    }
+
+    private sealed class NumberProperty : ISensorReceiverIdProperty, ISensorNumberOfChannelsProperty
+    {
+      public NumberProperty(int value)
+      {
+        Value = value;
+      }
+
+      public int Value { get; private set; }
+    }
+
+    private sealed class DateProperty : ISensorFirmwareWarrantyDateProperty
+    {
+      public DateProperty(DateTime value)
+      {
+        Value = value;
+      }
+
+      public DateTime Value { get; private set; }
+    }
+
+    private sealed class PinParameter : IConnectionParameterPin
+    {
+      public string Pin { get; set; }
+    }
+
+    private sealed class SerialNumberParameter : IConnectionParameterSerialNumber
+    {
+      public string SerialNumber { get; set; }
+    }
+
+    private sealed class SerialSettingsParameter : IConnectionParameterSerialSettings
+    {
+      public int Port { get; set; }
+    }
+
+    private sealed class IPSettingsParameter : IConnectionParameterIPSettings
+    {
+      public string Host { get; set; }
+      public int Port { get; set; }
+    }
+  }
+}

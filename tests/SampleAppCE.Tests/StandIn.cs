@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Brimeto.Ssi;
+using Brimeto.Ssi.Samples.SampleAppCE;
+using Xunit;
+
+// The program's forms share one UI thread under Mono.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SampleAppCE.Tests
+{
+  /// <summary>
+  /// Reaches the stand-in instrument the way the program does, and the program's private members.
+  /// </summary>
+  internal static class StandIn
+  {
+    public static string DriverPath
+    {
+      get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Brimeto.Ssi.Driver.StandIn.dll"); }
+    }
+
+    /// <summary>FormMain's own CreateSensor: DriverManager, the driver assembly, CreateDriver, CreateSensor.</summary>
+    public static ISensor CreateSensor(FormMain form)
+    {
+      return (ISensor)Call(form, "CreateSensor", DriverPath);
+    }
+
+    public static object Call(object target, string method, params object[] arguments)
+    {
+      try
+      {
+        return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);
+      }
+      catch (TargetInvocationException ex)
+      {
+        throw ex.InnerException;
+      }
+    }
+  }
+}

@@ -474,7 +474,8 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
           var dlgResult = openDriverAssemblyDialog.ShowDialog();
           if (dlgResult != DialogResult.OK)
           {
-            // if they cancel, leave the app.
+            // if they cancel, leave the app, without the quit question.
+            _bEnding = true;
             Application.Exit();
             return;
           }
@@ -1157,7 +1158,8 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
     /// </summary>
     private void timerFunction_Tick(object sender, EventArgs e)
     {
-      if (_bFirstConnect == true)
+      // The first connect waits for the sensor, which the driver dialogs may still be choosing.
+      if (_bFirstConnect == true && _sensor != null)
       {
         _bFirstConnect = false;
         ConnectionToggle();

@@ -1,7 +1,7 @@
 // Stand-in instrument (see README): GNSS positioning. Each non-blank line of the file named by
 // SSI_MOCK_POSITIONS is "latitude°,longitude°,height m,horizontal precision m,satellites,HDOP"
-// (invariant culture); while positioning streams, one line a second is sent, in a loop. Without
-// the variable nothing is sent.
+// (invariant culture; an empty field is a value the receiver lacks); while positioning streams,
+// one line a second is sent, in a loop. Without the variable nothing is sent.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,15 +14,23 @@ using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 
 namespace Brimeto.Ssi.Driver.StandIn
 {
-  /// <summary>One line of the positions file; latitude and longitude in degrees.</summary>
+  /// <summary>
+  /// One line of the positions file; latitude and longitude in degrees. An empty field is a value
+  /// the receiver does not have: without latitude and longitude there is no coordinate.
+  /// </summary>
   internal sealed class Position
   {
-    public double Latitude;
-    public double Longitude;
-    public double Height;
-    public double HorizontalPrecision;
-    public int Satellites;
-    public double Hdop;
+    public double? Latitude;
+    public double? Longitude;
+    public double? Height;
+    public double? HorizontalPrecision;
+    public int? Satellites;
+    public double? Hdop;
+
+    public bool HasCoordinate
+    {
+      get { return Latitude.HasValue && Longitude.HasValue; }
+    }
 
     /// <exception cref="FormatException">The line does not hold the six fields.</exception>
     public static Position Parse(string line)
@@ -31,16 +39,24 @@ namespace Brimeto.Ssi.Driver.StandIn
       if (fields.Length != 6)
         throw new FormatException(string.Format(
           "\"{0}\" is not latitude,longitude,height,horizontal precision,satellites,HDOP.", line));
-      var culture = CultureInfo.InvariantCulture;
       return new Position
       {
-        Latitude = double.Parse(fields[0], NumberStyles.Float, culture),
-        Longitude = double.Parse(fields[1], NumberStyles.Float, culture),
-        Height = double.Parse(fields[2], NumberStyles.Float, culture),
-        HorizontalPrecision = double.Parse(fields[3], NumberStyles.Float, culture),
-        Satellites = int.Parse(fields[4], NumberStyles.Integer, culture),
-        Hdop = double.Parse(fields[5], NumberStyles.Float, culture)
+        Latitude = Number(fields[0]),
+        Longitude = Number(fields[1]),
+        Height = Number(fields[2]),
+        HorizontalPrecision = Number(fields[3]),
+        Satellites = fields[4].Trim().Length == 0
+                       ? (int?)null
+                       : int.Parse(fields[4], NumberStyles.Integer, CultureInfo.InvariantCulture),
+        Hdop = Number(fields[5])
       };
+    }
+
+    private static double? Number(string field)
+    {
+      return field.Trim().Length == 0
+               ? (double?)null
+               : double.Parse(field, NumberStyles.Float, CultureInfo.InvariantCulture);
     }
   }
 
@@ -189,28 +205,32 @@ namespace Brimeto.Ssi.Driver.StandIn
     }
 
     /// <summary>
-    /// The observations one position gives. What the file does not hold (vertical precision,
-    /// VDOP, PDOP) is not a number.
+    /// The observations one position gives, those of its empty fields left out. What the file does
+    /// not hold at all (vertical precision, VDOP, PDOP) is not a number.
     /// </summary>
     private sealed class Observations : IObservationContainer, ICoordinateObservation, IPrecisionObservation,
                                         ISatellitesObservation, IDilutionOfPrecisionObservation, IGpsTimeObservation
     {
-      private static readonly Dictionary<ObservationType, Type> Types = new Dictionary<ObservationType, Type>
-      {
-        { ObservationType.Coordinate, typeof(ICoordinateObservation) },
-        { ObservationType.Precision, typeof(IPrecisionObservation) },
-        { ObservationType.Satellites, typeof(ISatellitesObservation) },
-        { ObservationType.DilutionOfPrecision, typeof(IDilutionOfPrecisionObservation) },
-        { ObservationType.GpsTime, typeof(IGpsTimeObservation) }
-      };
-
       private readonly Position _position;
+      private readonly Dictionary<ObservationType, Type> _types = new Dictionary<ObservationType, Type>();
 
       public Observations(Position position, DateTime utc)
       {
         _position = position;
-        Coordinates = new Coordinates(position.Longitude * Math.PI / 180, position.Latitude * Math.PI / 180, position.Height);
         GpsTime = utc.AddSeconds(GpsUtcOffset);
+        _types.Add(ObservationType.GpsTime, typeof(IGpsTimeObservation));
+        if (position.HasCoordinate)
+        {
+          Coordinates = new Coordinates(position.Longitude.Value * Math.PI / 180, position.Latitude.Value * Math.PI / 180,
+                                        position.Height ?? double.NaN);
+          _types.Add(ObservationType.Coordinate, typeof(ICoordinateObservation));
+        }
+        if (position.HorizontalPrecision.HasValue)
+          _types.Add(ObservationType.Precision, typeof(IPrecisionObservation));
+        if (position.Satellites.HasValue)
+          _types.Add(ObservationType.Satellites, typeof(ISatellitesObservation));
+        if (position.Hdop.HasValue)
+          _types.Add(ObservationType.DilutionOfPrecision, typeof(IDilutionOfPrecisionObservation));
       }
 
       public Coordinates Coordinates { get; private set; }
@@ -218,7 +238,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
       public double HorizontalPrecision
       {
-        get { return _position.HorizontalPrecision; }
+        get { return _position.HorizontalPrecision.Value; }
       }
 
       public double VerticalPrecision
@@ -228,12 +248,12 @@ namespace Brimeto.Ssi.Driver.StandIn
 
       public int NumberOfSatellites
       {
-        get { return _position.Satellites; }
+        get { return _position.Satellites.Value; }
       }
 
       public double HDOP
       {
-        get { return _position.Hdop; }
+        get { return _position.Hdop.Value; }
       }
 
       public double VDOP
@@ -259,7 +279,7 @@ namespace Brimeto.Ssi.Driver.StandIn
       public T GetObservation<T>(ObservationType type) where T : class
       {
         Type observation;
-        return Types.TryGetValue(type, out observation) && observation == typeof(T) ? this as T : null;
+        return _types.TryGetValue(type, out observation) && observation == typeof(T) ? this as T : null;
       }
     }
   }

@@ -93,10 +93,10 @@ namespace Brimeto.Ssi.Driver.StandIn
                                 .ToArray();
       if (unsupported.Any())
         throw new NotSupportedException(string.Format("{0} cannot be used with these corrections.", unsupported[0]));
+      // A survey that runs already is ended first, so it restarts with the new settings.
+      Stop();
       lock (_sync)
       {
-        if (_state == SurveyState.Started)
-          throw new InvalidOperationException("A survey is running already.");
         _settings = settings;
         _state = SurveyState.Started;
       }

@@ -14,7 +14,7 @@ namespace Brimeto.Ssi.Driver.StandIn
   public sealed class StandInSensor : ISensor, ISsiSensorProperties
   {
     /// <summary>How long a connect takes; it can be cancelled meanwhile.</summary>
-    public static readonly TimeSpan ConnectTime = TimeSpan.FromSeconds(1);
+    private static readonly TimeSpan ConnectTime = TimeSpan.FromSeconds(1);
 
     private const string SerialNumber = "SI000001";
 
@@ -191,9 +191,8 @@ namespace Brimeto.Ssi.Driver.StandIn
       try
       {
         CheckConnectionSettings(settings);
-        if (cancelled.WaitHandle.WaitOne(ConnectTime))
-          throw new OperationCanceledException("The connect was cancelled.");
-        SetConnectionState(ConnectionState.Connected);
+        // A cancelled connect ends without connecting; it is no failure.
+        SetConnectionState(cancelled.WaitHandle.WaitOne(ConnectTime) ? ConnectionState.Disconnected : ConnectionState.Connected);
       }
       catch
       {

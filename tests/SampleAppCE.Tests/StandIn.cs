@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Brimeto.Ssi;
-using Brimeto.Ssi.Samples.SampleAppCE;
 using Xunit;
 
 // The program's forms share one UI thread under Mono.
@@ -18,12 +16,6 @@ namespace SampleAppCE.Tests
     public static string DriverPath
     {
       get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Brimeto.Ssi.Driver.StandIn.dll"); }
-    }
-
-    /// <summary>FormMain's own CreateSensor: DriverManager, the driver assembly, CreateDriver, CreateSensor.</summary>
-    public static ISensor CreateSensor(FormMain form)
-    {
-      return (ISensor)Call(form, "CreateSensor", DriverPath);
     }
 
     public static object Call(object target, string method, params object[] arguments)

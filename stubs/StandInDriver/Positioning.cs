@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
@@ -70,7 +69,7 @@ namespace Brimeto.Ssi.Driver.StandIn
     public static readonly TimeSpan Interval = TimeSpan.FromSeconds(1);
 
     private readonly object _sync = new object();
-    private Timer _timer;
+    private readonly Stream _stream;
     private Position[] _positions;
     private int _next;
     private Position _last;
@@ -78,6 +77,7 @@ namespace Brimeto.Ssi.Driver.StandIn
     public Positioning(StandInSensor sensor)
       : base(sensor)
     {
+      _stream = new Stream(Interval, Send);
     }
 
     public event EventHandler<PositioningObservationEventArgs> NewPositioningObservations;
@@ -85,11 +85,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public StreamingState CurrentStreamingState
     {
-      get
-      {
-        lock (_sync)
-          return _timer != null ? StreamingState.Started : StreamingState.Stopped;
-      }
+      get { return _stream.Running ? StreamingState.Started : StreamingState.Stopped; }
     }
 
     /// <summary>The position sent last, or null before the first.</summary>
@@ -118,16 +114,15 @@ namespace Brimeto.Ssi.Driver.StandIn
         throw new ArgumentNullException("settings");
       Sensor.RequireConnected();
       var positions = ReadPositions();
+      if (_stream.Running)
+        return;
       lock (_sync)
       {
-        if (_timer != null)
-          return;
         _positions = positions;
         _next = 0;
-        _timer = new Timer(Send);
-        _timer.Change(TimeSpan.Zero, Timeout.InfiniteTimeSpan);
       }
-      Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+      if (_stream.Start())
+        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
     }
 
     public void StopPositioning()
@@ -158,14 +153,8 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      lock (_sync)
-      {
-        if (_timer == null)
-          return;
-        _timer.Dispose();
-        _timer = null;
-      }
-      Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+      if (_stream.Stop())
+        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
     }
 
     private static Position[] ReadPositions()
@@ -179,24 +168,18 @@ namespace Brimeto.Ssi.Driver.StandIn
                  .ToArray();
     }
 
-    /// <summary>Sends the next position, then arms the timer for the one after.</summary>
-    private void Send(object timer)
+    private void Send()
     {
       Position position;
       lock (_sync)
       {
-        if (_timer != timer || _positions.Length == 0)
+        if (_positions.Length == 0)
           return;
         position = _positions[_next];
         _next = (_next + 1) % _positions.Length;
         _last = position;
       }
       Raise(NewPositioningObservations, new PositioningObservationEventArgs(new Observations(position, DateTime.UtcNow)));
-      lock (_sync)
-      {
-        if (_timer == timer)
-          _timer.Change(Interval, Timeout.InfiniteTimeSpan);
-      }
     }
 
     private sealed class MotionStateParameter : IPositioningParameterMotionState

@@ -48,9 +48,18 @@ namespace Brimeto.Ssi.Driver.StandIn
         { SensorPropertyTypeGnss.ReceiverId, new NumberProperty(1) },
         { SensorPropertyTypeGnss.NumberOfChannels, new NumberProperty(72) }
       };
+      Telescope = new Telescope();
+      Target = new Target();
       Positioning = new Positioning(this);
-      _parts = new SensorPart[] { Positioning, new RtkSurvey(this) };
+      _parts = new SensorPart[]
+      {
+        Positioning, new RtkSurvey(this), new Servo(this), new IdleAngles(this), new Tracking(this), new Search(this),
+        new Targets(this), new Instrument(this), new Calibration(this)
+      };
     }
+
+    internal Telescope Telescope { get; private set; }
+    internal Target Target { get; private set; }
 
     /// <summary>The GNSS receiver's positioning, whose last position the other GNSS parts use.</summary>
     internal Positioning Positioning { get; private set; }

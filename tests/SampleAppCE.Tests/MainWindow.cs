@@ -1,28 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Samples.SampleAppCE;
-using Xunit;
 
 namespace SampleAppCE.Tests
 {
   /// <summary>
   /// The program's main window, started as stubs/start.sh starts it: the stand-in driver where the
   /// program looks for its device driver, the device's documents folder, and the positions file.
-  /// The test thread is its UI thread: Wait pumps its messages. Message boxes are answered and
-  /// written down; the connect and disconnect dialogs close themselves.
+  /// The connect and disconnect dialogs close themselves.
   /// </summary>
-  internal sealed class MainWindow : IDisposable
+  internal sealed class MainWindow : Ui
   {
     public const string DocumentsFolder = "/my documents/daldarix";
     private const string DriverFolder = "/Program Files/solvalin/TPsdk/drivers";
 
-    private readonly System.Windows.Forms.Timer _watcher = new System.Windows.Forms.Timer { Interval = 50 };
+    private readonly FormMain _form;
 
     public MainWindow(string positionsFile = "positions.txt")
     {
@@ -32,30 +28,23 @@ namespace SampleAppCE.Tests
       Environment.SetEnvironmentVariable("SSI_MOCK_POSITIONS",
                                          positionsFile == null ? null : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, positionsFile));
       Statuses = new List<string>();
-      Messages = new List<string>();
       Dialogs = new List<Form>();
-      Answer = DialogResult.OK;
-      _watcher.Tick += (sender, e) => Watch();
-      _watcher.Start();
 
-      Form = new FormMain();
+      _form = new FormMain();
       Control<Label>("labelStatus").TextChanged += (sender, e) => Statuses.Add(Status);
-      Form.Show();
+      _form.Show();
     }
 
-    public FormMain Form { get; private set; }
+    public FormMain Form
+    {
+      get { return _form; }
+    }
 
     /// <summary>Every status text shown, in order.</summary>
     public List<string> Statuses { get; private set; }
 
-    /// <summary>"caption: text" of every message box shown.</summary>
-    public List<string> Messages { get; private set; }
-
     /// <summary>The connect and disconnect dialogs as they were shown.</summary>
     public List<Form> Dialogs { get; private set; }
-
-    /// <summary>The button the next message boxes are answered with.</summary>
-    public DialogResult Answer { get; set; }
 
     /// <summary>Runs on each dialog as it opens, before its own timer closes it.</summary>
     public Action<Form> OnDialog { get; set; }
@@ -70,37 +59,25 @@ namespace SampleAppCE.Tests
       get { return Control<Label>("labelStatus").Text; }
     }
 
-    public T Control<T>(string name) where T : Control
+    protected override Form Window
     {
-      return (T)Form.Controls.Find(name, true).Single();
+      get { return _form; }
     }
 
-    public void Click(string button)
+    public T Control<T>(string name) where T : Control
     {
-      Control<Button>(button).PerformClick();
+      return Find<T>(name);
     }
 
     /// <summary>Calls one of the window's own event handlers, for controls without PerformClick.</summary>
     public void Handle(string handler)
     {
-      StandIn.Call(Form, handler, Form, EventArgs.Empty);
+      StandIn.Call(_form, handler, _form, EventArgs.Empty);
     }
 
     public object Field(string name)
     {
-      return typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
-    }
-
-    /// <summary>Pumps messages until the condition holds; fails after the time given.</summary>
-    public void Wait(Func<bool> condition, string what, double seconds = 10)
-    {
-      var end = DateTime.Now.AddSeconds(seconds);
-      while (!condition())
-      {
-        Assert.True(DateTime.Now < end, "Timed out waiting for " + what + "; statuses: " + string.Join(" | ", Statuses));
-        Application.DoEvents();
-        Thread.Sleep(10);
-      }
+      return typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_form);
     }
 
     public void WaitForStatus(string status)
@@ -114,33 +91,28 @@ namespace SampleAppCE.Tests
       Wait(() => Control<Button>("button2").Text == "VRS Started", "the survey");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-      _watcher.Dispose();
-      if (!Form.IsDisposed)
+      base.Dispose();
+      if (!_form.IsDisposed)
       {
-        typeof(FormMain).GetField("_bEnding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, true);
-        Form.Dispose();
+        typeof(FormMain).GetField("_bEnding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_form, true);
+        _form.Dispose();
       }
     }
 
-    private void Watch()
+    protected override string Describe()
     {
-      foreach (var form in Application.OpenForms.Cast<Form>().ToArray())
-      {
-        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-        if (text != null)
-        {
-          Messages.Add(form.Text + ": " + text.GetValue(form));
-          form.DialogResult = Answer;
-        }
-        else if ((form is FormConnect || form is FormDisconnect) && !Dialogs.Contains(form))
-        {
-          Dialogs.Add(form);
-          if (OnDialog != null)
-            OnDialog(form);
-        }
-      }
+      return "statuses: " + string.Join(" | ", Statuses) + "; " + base.Describe();
+    }
+
+    protected override void OnForm(Form form)
+    {
+      if (!(form is FormConnect || form is FormDisconnect))
+        return;
+      Dialogs.Add(form);
+      if (OnDialog != null)
+        OnDialog(form);
     }
   }
 }

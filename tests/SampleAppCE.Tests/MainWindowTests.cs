@@ -92,6 +92,7 @@ namespace SampleAppCE.Tests
     [Fact]
     public void EachObservationGivesTheStatusAndTheClipboardLine()
     {
+      Clipboard.SetDataObject(string.Empty);
       using (var window = new MainWindow())
       {
         window.Wait(() => Clipboard.GetText().StartsWith("$TPGPS,4,"), "a position");

@@ -200,6 +200,8 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 
     private void JoystickOnUp(object sender, MouseEventArgs e)
     {
+      // The press is over, so moves until the next press are ignored.
+      ptStartPosition = Point.Empty;
       // A tap without dragging leaves the knob at rest and starts no turn.
       if (pictureBox1.Location == imageLocation)
       {

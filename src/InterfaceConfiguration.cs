@@ -4,6 +4,7 @@ using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.Gnss.Antenna;
 using Brimeto.Ssi.Interfaces.Gnss.NMEAOutput;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
+using Brimeto.Ssi.Interfaces.Gnss.Rtk;
 using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using Brimeto.Ssi.Interfaces.Joystick;
 using Brimeto.Ssi.Interfaces.RadioConfiguration;
@@ -16,6 +17,7 @@ using Brimeto.Ssi.Interfaces.TotalStation.Search;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using Brimeto.Ssi.Samples.SampleAppCE.Controls.BaseControls;
 using Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces;
+using Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK;
 
 namespace Brimeto.Ssi.Samples.SampleAppCE
 {
@@ -111,7 +113,14 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
       Screen<ISsiRadioConfiguration>("RadioConfig", radioConfiguration => new RadioConfigurationControl(radioConfiguration));
     public static readonly InterfaceConfiguration Antenna = Screen<ISsiAntenna>("Antenna", antenna => new AntennaControl(antenna));
     public static readonly InterfaceConfiguration ElectronicBubble = NoScreen("ElectronicBubble");
-    public static readonly InterfaceConfiguration RtkSurvey = NoScreen("RtkSurvey");
+    /// <summary>
+    /// The RTX correction source shows the receiver's position, so the survey screen needs
+    /// positioning too.
+    /// </summary>
+    public static readonly InterfaceConfiguration RtkSurvey = new InterfaceConfiguration(
+      "RtkSurvey",
+      sensor => sensor.GetInterface<ISsiRtkSurvey>() != null && sensor.GetInterface<ISsiPositioning>() != null,
+      sensor => new RtkSurveyControl(sensor.GetInterface<ISsiRtkSurvey>(), sensor.GetInterface<ISsiPositioning>()));
     public static readonly InterfaceConfiguration RtxQuickStart = NoScreen("RtxQuickStart");
     public static readonly InterfaceConfiguration Positioning =
       Screen<ISsiPositioning>("Positioning", positioning => new PositioningControl(positioning));

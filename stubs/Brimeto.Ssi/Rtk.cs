@@ -112,6 +112,8 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
     SurveySettings SurveySettings { get; }
     SurveyState SurveyState { get; }
 
+    IEnumerable<LinkParameterType> ListSupportedLinkParameterTypes();
+    IEnumerable<CorrectionDataSourceType> ListSupportedCorrectionDataSourceTypes();
     ILinkParameter CreateLinkParameter(LinkParameterType type);
     ICorrectionDataSource CreateCorrectionDataSource(CorrectionDataSourceType type);
     IEnumerable<RtkFeatureType> ListSupportedRtkFeatureTypes(CorrectionDataSourceType type);

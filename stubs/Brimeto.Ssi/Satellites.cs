@@ -54,7 +54,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
   {
   }
 
-  /// <summary>Radians.</summary>
+  /// <summary>Degrees above the horizon.</summary>
   public interface ISatelliteMaskParameterMinElevation : ISatelliteMaskParameter
   {
     double MinElevationMinimum { get; }

@@ -88,13 +88,27 @@ namespace Brimeto.Ssi.Driver.StandIn
       get { return _stream.Running ? StreamingState.Started : StreamingState.Stopped; }
     }
 
-    /// <summary>The position sent last, or null before the first.</summary>
-    public Position LastPosition
+    /// <summary>
+    /// Where the receiver is: the last position sent with a coordinate, else the first such line of
+    /// the file; null when there is none.
+    /// </summary>
+    public Position CurrentPosition
     {
       get
       {
         lock (_sync)
-          return _last;
+        {
+          if (_last != null)
+            return _last;
+        }
+        try
+        {
+          return ReadPositions().FirstOrDefault(p => p.HasCoordinate);
+        }
+        catch (Exception ex) when (ex is IOException || ex is FormatException)
+        {
+          return null;
+        }
       }
     }
 
@@ -125,9 +139,12 @@ namespace Brimeto.Ssi.Driver.StandIn
         Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
     }
 
+    /// <exception cref="InvalidOperationException">Positioning is not streaming.</exception>
     public void StopPositioning()
     {
       Sensor.RequireConnected();
+      if (!_stream.Running)
+        throw new InvalidOperationException("Positioning is not started.");
       Stop();
     }
 
@@ -177,7 +194,8 @@ namespace Brimeto.Ssi.Driver.StandIn
           return;
         position = _positions[_next];
         _next = (_next + 1) % _positions.Length;
-        _last = position;
+        if (position.HasCoordinate)
+          _last = position;
       }
       Raise(NewPositioningObservations, new PositioningObservationEventArgs(new Observations(position, DateTime.UtcNow)));
     }

@@ -16,7 +16,7 @@ namespace Brimeto.Ssi.Driver.StandIn
     /// <summary>How long a connect takes; it can be cancelled meanwhile.</summary>
     private static readonly TimeSpan ConnectTime = TimeSpan.FromSeconds(1);
 
-    private const string SerialNumber = "SI000001";
+    internal const string SerialNumber = "SI000001";
 
     private static readonly ConnectionType[] ConnectionTypes = { ConnectionType.Serial, ConnectionType.USB, ConnectionType.WiFi };
 
@@ -53,8 +53,8 @@ namespace Brimeto.Ssi.Driver.StandIn
       Positioning = new Positioning(this);
       _parts = new SensorPart[]
       {
-        Positioning, new RtkSurvey(this), new Servo(this), new IdleAngles(this), new Tracking(this), new Search(this),
-        new Targets(this), new Instrument(this), new Calibration(this)
+        Positioning, new RtkSurvey(this), new Satellites(this), new NmeaOutput(this), new Receiver(this), new Servo(this),
+        new IdleAngles(this), new Tracking(this), new Search(this), new Targets(this), new Instrument(this), new Calibration(this)
       };
     }
 

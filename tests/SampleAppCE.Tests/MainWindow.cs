@@ -25,8 +25,7 @@ namespace SampleAppCE.Tests
       Directory.CreateDirectory(DriverFolder);
       File.Copy(StandIn.DriverPath, Path.Combine(DriverFolder, "Brimeto.Ssi.Driver.RSeries.dll"), true);
       Directory.CreateDirectory(DocumentsFolder);
-      Environment.SetEnvironmentVariable("SSI_MOCK_POSITIONS",
-                                         positionsFile == null ? null : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, positionsFile));
+      StandIn.UsePositions(positionsFile);
       Statuses = new List<string>();
       Dialogs = new List<Form>();
 

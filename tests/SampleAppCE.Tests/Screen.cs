@@ -15,8 +15,9 @@ namespace SampleAppCE.Tests
   {
     private readonly FormInterface _form;
 
-    public Screen(InterfaceConfiguration configuration)
+    public Screen(InterfaceConfiguration configuration, string positionsFile = "positions.txt")
     {
+      StandIn.UsePositions(positionsFile);
       Sensor = ConnectedSensor();
       Assert.True(configuration.IsSupported(Sensor));
       _form = new FormInterface(Sensor, configuration);

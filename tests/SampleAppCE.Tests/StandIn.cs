@@ -18,6 +18,12 @@ namespace SampleAppCE.Tests
       get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Brimeto.Ssi.Driver.StandIn.dll"); }
     }
 
+    /// <summary>Points the stand-in receiver at a positions file beside the tests, or at none.</summary>
+    public static void UsePositions(string file)
+    {
+      Environment.SetEnvironmentVariable("SSI_MOCK_POSITIONS", file == null ? null : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+    }
+
     public static object Call(object target, string method, params object[] arguments)
     {
       try

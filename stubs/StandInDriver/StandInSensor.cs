@@ -18,17 +18,36 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     internal const string SerialNumber = "SI000001";
 
-    private static readonly ConnectionType[] ConnectionTypes = { ConnectionType.Serial, ConnectionType.USB, ConnectionType.WiFi };
-
-    /// <summary>The parameters each connection type takes; the first listed is required, where the
-    /// type needs one.</summary>
+    /// <summary>
+    /// The types the sensor can be reached by, each with the parameters it takes. Serial, USB and
+    /// WiFi come first: the types that the application offers.
+    /// </summary>
     private static readonly Dictionary<ConnectionType, ConnectionParameterType[]> ConnectionParameters =
       new Dictionary<ConnectionType, ConnectionParameterType[]>
       {
         { ConnectionType.Serial, new[] { ConnectionParameterType.SerialSettings, ConnectionParameterType.SerialNumber } },
         { ConnectionType.USB, new[] { ConnectionParameterType.SerialNumber, ConnectionParameterType.Pin } },
-        { ConnectionType.WiFi, new[] { ConnectionParameterType.IPInfo, ConnectionParameterType.SerialNumber, ConnectionParameterType.Pin } }
+        { ConnectionType.WiFi, new[] { ConnectionParameterType.IPInfo, ConnectionParameterType.SerialNumber, ConnectionParameterType.Pin } },
+        { ConnectionType.BluetoothSocket, new[] { ConnectionParameterType.BluetoothSocketSettings } },
+        {
+          ConnectionType.RadioTsc3,
+          new[] { ConnectionParameterType.RadioBluetoothSettings, ConnectionParameterType.PIN, ConnectionParameterType.SerialNumber }
+        },
+        { ConnectionType.RadioSingle, new[] { ConnectionParameterType.RadioSettings } },
+        { ConnectionType.BluetoothPort, new[] { ConnectionParameterType.SerialSettings } },
+        { ConnectionType.Internal, new ConnectionParameterType[0] }
       };
+
+    /// <summary>What a connection of the type cannot do without: its first parameter.</summary>
+    private static readonly Dictionary<ConnectionType, string> Needs = new Dictionary<ConnectionType, string>
+    {
+      { ConnectionType.Serial, "the serial port" },
+      { ConnectionType.WiFi, "the host of the sensor" },
+      { ConnectionType.BluetoothSocket, "the address of the Bluetooth device" },
+      { ConnectionType.RadioTsc3, "the address of the Bluetooth radio" },
+      { ConnectionType.RadioSingle, "the radio's channel and network" },
+      { ConnectionType.BluetoothPort, "the Bluetooth serial port" }
+    };
 
     private readonly object _sync = new object();
     private readonly Dictionary<object, object> _properties;
@@ -93,7 +112,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public IEnumerable<ConnectionType> ListSupportedConnectionTypes()
     {
-      return ConnectionTypes;
+      return ConnectionParameters.Keys.ToArray();
     }
 
     public DisconnectMode[] ListSupportedDisconnectModes()
@@ -119,8 +138,12 @@ namespace Brimeto.Ssi.Driver.StandIn
           return new SerialSettingsParameter();
         case ConnectionParameterType.IPInfo:
           return new IPSettingsParameter();
+        case ConnectionParameterType.RadioSettings:
+          return new RadioSettingsParameter();
+        case ConnectionParameterType.RadioBluetoothSettings:
+          return new BluetoothRadioParameter();
         default:
-          throw new NotSupportedException(string.Format("The sensor takes no {0} parameter.", type));
+          return new BluetoothSocketParameter();
       }
     }
 
@@ -216,20 +239,18 @@ namespace Brimeto.Ssi.Driver.StandIn
     }
 
     /// <summary>
-    /// The type must be one the sensor offers, a parameter the type needs must be there, and a
-    /// serial number given must be this sensor's.
+    /// The type must be one the sensor offers, what the type needs must be given, and a serial
+    /// number given must be this sensor's.
     /// </summary>
     private static void CheckConnectionSettings(ConnectionSettings settings)
     {
       ConnectionParameterType[] parameters;
       if (!ConnectionParameters.TryGetValue(settings.Type, out parameters))
         throw new NotSupportedException(string.Format("The sensor cannot be reached by {0}.", settings.Type));
-      var given = settings.Parameters.ToArray();
-      if (settings.Type == ConnectionType.Serial && !given.OfType<IConnectionParameterSerialSettings>().Any())
-        throw new ArgumentException("A serial connection needs the serial port.");
-      var ip = given.OfType<IConnectionParameterIPSettings>().FirstOrDefault();
-      if (settings.Type == ConnectionType.WiFi && (ip == null || string.IsNullOrEmpty(ip.Host)))
-        throw new ArgumentException("A WiFi connection needs the host of the sensor.");
+      var given = settings.Parameters.Cast<Parameter>().ToArray();
+      string needs;
+      if (Needs.TryGetValue(settings.Type, out needs) && !given.Any(p => p.Type == parameters[0] && p.IsComplete))
+        throw new ArgumentException(string.Format("A {0} connection needs {1}.", settings.Type, needs));
       var serialNumber = given.OfType<IConnectionParameterSerialNumber>().FirstOrDefault();
       if (serialNumber != null && serialNumber.SerialNumber != SerialNumber)
         throw new InvalidOperationException(string.Format("No sensor with serial number {0} on {1}.", serialNumber.SerialNumber, settings.Type));
@@ -293,25 +314,131 @@ namespace Brimeto.Ssi.Driver.StandIn
       public DateTime Value { get; private set; }
     }
 
-    private sealed class PinParameter : IConnectionParameterPin
+    private abstract class Parameter : IConnectionParameter
     {
+      protected Parameter(ConnectionParameterType type)
+      {
+        Type = type;
+      }
+
+      public ConnectionParameterType Type { get; private set; }
+
+      public virtual bool IsComplete
+      {
+        get { return true; }
+      }
+    }
+
+    private sealed class PinParameter : Parameter, IConnectionParameterPin
+    {
+      public PinParameter()
+        : base(ConnectionParameterType.Pin)
+      {
+      }
+
       public string Pin { get; set; }
     }
 
-    private sealed class SerialNumberParameter : IConnectionParameterSerialNumber
+    private sealed class SerialNumberParameter : Parameter, IConnectionParameterSerialNumber
     {
+      public SerialNumberParameter()
+        : base(ConnectionParameterType.SerialNumber)
+      {
+      }
+
       public string SerialNumber { get; set; }
     }
 
-    private sealed class SerialSettingsParameter : IConnectionParameterSerialSettings
+    private sealed class SerialSettingsParameter : Parameter, IConnectionParameterSerialSettings
     {
+      public SerialSettingsParameter()
+        : base(ConnectionParameterType.SerialSettings)
+      {
+      }
+
       public int Port { get; set; }
     }
 
-    private sealed class IPSettingsParameter : IConnectionParameterIPSettings
+    private sealed class IPSettingsParameter : Parameter, IConnectionParameterIPSettings
     {
+      public IPSettingsParameter()
+        : base(ConnectionParameterType.IPInfo)
+      {
+      }
+
       public string Host { get; set; }
       public int Port { get; set; }
+
+      public override bool IsComplete
+      {
+        get { return !string.IsNullOrEmpty(Host); }
+      }
+    }
+
+    private class RadioSettingsParameter : Parameter, IConnectionParameterRadioSettings
+    {
+      public RadioSettingsParameter()
+        : this(ConnectionParameterType.RadioSettings)
+      {
+      }
+
+      protected RadioSettingsParameter(ConnectionParameterType type)
+        : base(type)
+      {
+      }
+
+      public int Channel { get; set; }
+      public int NetworkId { get; set; }
+    }
+
+    private sealed class BluetoothRadioParameter : RadioSettingsParameter, IConnectionParameterBluetoothRadioSettings
+    {
+      public BluetoothRadioParameter()
+        : base(ConnectionParameterType.RadioBluetoothSettings)
+      {
+      }
+
+      public string BluetoothParameter { get; set; }
+
+      public override bool IsComplete
+      {
+        get { return !string.IsNullOrEmpty(BluetoothParameter); }
+      }
+
+      public string CreateBluetoothParameter(string address)
+      {
+        return BluetoothAddress(address);
+      }
+    }
+
+    private sealed class BluetoothSocketParameter : Parameter, IConnectionParameterBluetoothSocketSettings
+    {
+      public BluetoothSocketParameter()
+        : base(ConnectionParameterType.BluetoothSocketSettings)
+      {
+      }
+
+      public string BluetoothParameter { get; set; }
+
+      public override bool IsComplete
+      {
+        get { return !string.IsNullOrEmpty(BluetoothParameter); }
+      }
+
+      public string CreateBluetoothParameter(string address)
+      {
+        return BluetoothAddress(address);
+      }
+    }
+
+    /// <summary>Twelve hex digits, with or without ":" or "-" between the bytes, as "00:11:22:AA:BB:CC".</summary>
+    /// <exception cref="FormatException">The text is not a Bluetooth address.</exception>
+    private static string BluetoothAddress(string address)
+    {
+      var digits = (address ?? string.Empty).Replace(":", string.Empty).Replace("-", string.Empty).Trim().ToUpperInvariant();
+      if (digits.Length != 12 || !digits.All(Uri.IsHexDigit))
+        throw new FormatException(string.Format("\"{0}\" is not a Bluetooth address.", address));
+      return string.Join(":", Enumerable.Range(0, 6).Select(i => digits.Substring(2 * i, 2)));
     }
   }
 }

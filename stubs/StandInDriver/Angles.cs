@@ -18,7 +18,8 @@ namespace Brimeto.Ssi.Driver.StandIn
       : base(sensor)
     {
       _stream = new Stream(TimeSpan.FromSeconds(0.5),
-                           () => Raise(IdleAnglesChanged, new IdleAnglesEventArgs(Sensor.Telescope.Angles)));
+                           () => Raise(IdleAnglesChanged, new IdleAnglesEventArgs(Sensor.Telescope.Angles)),
+                           running => Raise(StreamingStateChanged, Streaming(running)));
     }
 
     public event EventHandler<StreamingStateChangedEventArgs> StreamingStateChanged;
@@ -40,8 +41,7 @@ namespace Brimeto.Ssi.Driver.StandIn
       return Async.Begin(() =>
       {
         Sensor.RequireConnected();
-        if (_stream.Start())
-          Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+        _stream.Start();
       }, callback);
     }
 
@@ -62,8 +62,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      if (_stream.Stop())
-        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+      _stream.Stop();
     }
   }
 
@@ -79,7 +78,9 @@ namespace Brimeto.Ssi.Driver.StandIn
     public Tracking(StandInSensor sensor)
       : base(sensor)
     {
-      _stream = new Stream(TimeSpan.FromSeconds(1), Measure);
+      _stream = new Stream(TimeSpan.FromSeconds(1), Measure,
+                           running => Raise(TrackingStateChanged,
+                                            new TrackingStateChangedEventArgs(running ? TrackingState.Tracking : TrackingState.Stopped)));
     }
 
     public event EventHandler<TrackingObservationsEventArgs> NewTrackingObservations;
@@ -95,8 +96,7 @@ namespace Brimeto.Ssi.Driver.StandIn
       return Async.Begin(() =>
       {
         Sensor.RequireConnected();
-        if (_stream.Start())
-          Raise(TrackingStateChanged, new TrackingStateChangedEventArgs(TrackingState.Tracking));
+        _stream.Start();
       }, callback);
     }
 
@@ -117,8 +117,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      if (_stream.Stop())
-        Raise(TrackingStateChanged, new TrackingStateChangedEventArgs(TrackingState.Stopped));
+      _stream.Stop();
     }
 
     private void Measure()

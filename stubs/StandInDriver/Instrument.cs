@@ -32,7 +32,8 @@ namespace Brimeto.Ssi.Driver.StandIn
     public Instrument(StandInSensor sensor)
       : base(sensor)
     {
-      _tiltStream = new Stream(TimeSpan.FromSeconds(0.5), SendTilt);
+      _tiltStream = new Stream(TimeSpan.FromSeconds(0.5), SendTilt,
+                               running => Raise(StreamingStateChanged, Streaming(running)));
     }
 
     public event EventHandler<TiltChangedEventArgs> TiltChanged;
@@ -106,8 +107,7 @@ namespace Brimeto.Ssi.Driver.StandIn
       return Async.Begin(() =>
       {
         Sensor.RequireConnected();
-        if (_tiltStream.Start())
-          Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+        _tiltStream.Start();
       }, callback);
     }
 
@@ -128,8 +128,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      if (_tiltStream.Stop())
-        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+      _tiltStream.Stop();
     }
 
     private void SetCompensator(bool enabled)

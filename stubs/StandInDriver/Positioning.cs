@@ -77,7 +77,8 @@ namespace Brimeto.Ssi.Driver.StandIn
     public Positioning(StandInSensor sensor)
       : base(sensor)
     {
-      _stream = new Stream(Interval, Send);
+      _stream = new Stream(Interval, Send,
+                           running => Raise(StreamingStateChanged, Streaming(running)));
     }
 
     public event EventHandler<PositioningObservationEventArgs> NewPositioningObservations;
@@ -135,8 +136,7 @@ namespace Brimeto.Ssi.Driver.StandIn
         _positions = positions;
         _next = 0;
       }
-      if (_stream.Start())
-        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+      _stream.Start();
     }
 
     /// <exception cref="InvalidOperationException">Positioning is not streaming.</exception>
@@ -170,8 +170,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      if (_stream.Stop())
-        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+      _stream.Stop();
     }
 
     private static Position[] ReadPositions()

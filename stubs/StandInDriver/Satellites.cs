@@ -96,7 +96,8 @@ namespace Brimeto.Ssi.Driver.StandIn
       : base(sensor)
     {
       _stream = new Stream(TimeSpan.FromSeconds(1),
-                           () => Raise(SatellitesUpdate, new SatelliteUpdateEventArgs(new Container(InView().ToArray()))));
+                           () => Raise(SatellitesUpdate, new SatelliteUpdateEventArgs(new Container(InView().ToArray()))),
+                           running => Raise(StreamingStateChanged, Streaming(running)));
     }
 
     public event EventHandler<SatelliteUpdateEventArgs> SatellitesUpdate;
@@ -134,8 +135,7 @@ namespace Brimeto.Ssi.Driver.StandIn
       return Async.Begin(() =>
       {
         Sensor.RequireConnected();
-        if (_stream.Start())
-          Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Started));
+        _stream.Start();
       }, callback);
     }
 
@@ -198,8 +198,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
     public override void Stop()
     {
-      if (_stream.Stop())
-        Raise(StreamingStateChanged, new StreamingStateChangedEventArgs(StreamingState.Stopped));
+      _stream.Stop();
     }
 
     /// <summary>The tracked satellites above the minimum elevation, none without a position.</summary>

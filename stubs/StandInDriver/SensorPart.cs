@@ -1,5 +1,6 @@
 // Stand-in instrument (see README): the base of the sensor's parts, one per group of interfaces.
 using System;
+using Brimeto.Ssi.Interfaces;
 
 namespace Brimeto.Ssi.Driver.StandIn
 {
@@ -15,6 +16,11 @@ namespace Brimeto.Ssi.Driver.StandIn
     /// <summary>Ends what the part has running, when the connection ends.</summary>
     public virtual void Stop()
     {
+    }
+
+    protected static StreamingStateChangedEventArgs Streaming(bool running)
+    {
+      return new StreamingStateChangedEventArgs(running ? StreamingState.Started : StreamingState.Stopped);
     }
 
     protected void Raise<TArgs>(EventHandler<TArgs> handler, TArgs args) where TArgs : EventArgs

@@ -10,12 +10,15 @@ namespace Brimeto.Ssi.Driver.StandIn
     private readonly object _sync = new object();
     private readonly TimeSpan _interval;
     private readonly Action _send;
+    private readonly Action<bool> _runningChanged;
     private Timer _timer;
 
-    public Stream(TimeSpan interval, Action send)
+    /// <param name="runningChanged">Told, off the lock, when the stream starts (true) or stops.</param>
+    public Stream(TimeSpan interval, Action send, Action<bool> runningChanged = null)
     {
       _interval = interval;
       _send = send;
+      _runningChanged = runningChanged ?? (running => { });
     }
 
     public bool Running
@@ -27,30 +30,29 @@ namespace Brimeto.Ssi.Driver.StandIn
       }
     }
 
-    /// <summary>Sends the first reading at once. Returns false when it runs already.</summary>
-    public bool Start()
+    /// <summary>Sends the first reading at once; a stream that runs goes on as it is.</summary>
+    public void Start()
     {
       lock (_sync)
       {
         if (_timer != null)
-          return false;
+          return;
         _timer = new Timer(Send);
         _timer.Change(TimeSpan.Zero, Timeout.InfiniteTimeSpan);
-        return true;
       }
+      _runningChanged(true);
     }
 
-    /// <summary>Returns false when it was not running.</summary>
-    public bool Stop()
+    public void Stop()
     {
       lock (_sync)
       {
         if (_timer == null)
-          return false;
+          return;
         _timer.Dispose();
         _timer = null;
-        return true;
       }
+      _runningChanged(false);
     }
 
     /// <summary>Sends one reading, then arms the timer for the next; a stopped stream sends none.</summary>

@@ -50,15 +50,6 @@ namespace Brimeto.Ssi.Driver.StandIn
       }
     }
 
-    public double FocusDistance
-    {
-      get
-      {
-        lock (_sync)
-          return _focusDistance;
-      }
-    }
-
     public IEnumerable<TurnToParameterType> ListSupportedTurnToParameterTypes()
     {
       return (TurnToParameterType[])Enum.GetValues(typeof(TurnToParameterType));

@@ -38,15 +38,6 @@ namespace Brimeto.Ssi.Driver.StandIn
       }
     }
 
-    public bool IsMoving
-    {
-      get
-      {
-        lock (_sync)
-          return DateTime.UtcNow < _until && (_horizontalSpeed != 0 || _verticalSpeed != 0);
-      }
-    }
-
     public bool PointsAtPrism
     {
       get

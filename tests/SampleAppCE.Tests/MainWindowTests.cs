@@ -95,13 +95,15 @@ namespace SampleAppCE.Tests
       Clipboard.SetDataObject(string.Empty);
       using (var window = new MainWindow())
       {
-        window.Wait(() => Clipboard.GetText().StartsWith("$TPGPS,4,"), "a position");
-        Assert.Matches(PositionLine, Clipboard.GetText());
+        // Reading the clipboard pumps messages, so each line is checked as it was read.
+        string line = null;
+        window.Wait(() => (line = Clipboard.GetText()).StartsWith("$TPGPS,4,"), "a position");
+        Assert.Matches(PositionLine, line);
         Assert.Contains("rtkfix,2.0cm", window.Statuses);
 
         // The second line of the file has no coordinate.
-        window.Wait(() => Clipboard.GetText().StartsWith("$TPGPS,0,"), "the observation without a coordinate");
-        Assert.Matches(PlaceholderLine, Clipboard.GetText());
+        window.Wait(() => (line = Clipboard.GetText()).StartsWith("$TPGPS,0,"), "the observation without a coordinate");
+        Assert.Matches(PlaceholderLine, line);
         Assert.Contains("Beat Bad", window.Statuses);
         Assert.Equal("Started", window.Control<Button>("btnStartTracking").Text);
       }

@@ -114,7 +114,7 @@ namespace Brimeto.Ssi.Components.Core.Extensions
   {
     /// <summary>
     /// One column per public property of T (with those of its base interfaces), typed as the
-    /// property, and one row per item.
+    /// property, and one row per item. The table has no name.
     /// </summary>
     public static DataTable ConvertToDataTable<T>(this IEnumerable<T> items)
     {
@@ -123,7 +123,7 @@ namespace Brimeto.Ssi.Components.Core.Extensions
                                      .SelectMany(t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
                                      .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
                                      .ToArray();
-      var table = new DataTable(type.Name);
+      var table = new DataTable();
       foreach (var property in properties)
         table.Columns.Add(property.Name, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
       foreach (var item in items)

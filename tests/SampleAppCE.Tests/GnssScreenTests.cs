@@ -59,6 +59,7 @@ namespace SampleAppCE.Tests
         Assert.All(elevations, e => Assert.InRange(e, 10, 90));
         var plotted = ((SatellitePlotDialog)Field(screen, "_satellitePlotDialog")).LastSatellites;
         Assert.Equal(Grid(screen).Length, plotted.Count());
+        Assert.All(PaintedAzimuths(screen), a => Assert.Equal((a.Item1 * 180 / Math.PI).ToString("F2"), a.Item2));
 
         screen.Click("btnStop");
         screen.Wait(() => Grid(screen).Length == 0, "the grid cleared");
@@ -306,6 +307,30 @@ namespace SampleAppCE.Tests
     {
       return Grid(screen).Where(r => (SatelliteType)r["SatelliteType"] == SatelliteType.GPS && (int)r["Number"] == gpsNumber)
                          .Select(r => (bool)r["Enabled"]).DefaultIfEmpty(true).Single();
+    }
+
+    /// <summary>
+    /// The Azimuth cells the grid paints, each with the radians it was painted from. The grid
+    /// paints through the screen's column styles only when they apply to its table.
+    /// </summary>
+    private static Tuple<double, string>[] PaintedAzimuths(Screen screen)
+    {
+      var grid = screen.Find<DataGrid>("gridSatellites");
+      var painted = new System.Collections.Generic.List<Tuple<double, string>>();
+      foreach (CustomDataGridTextBoxColumn column in grid.TableStyles[0].GridColumnStyles)
+      {
+        var format = column.FormatTextDelegate;
+        column.FormatTextDelegate = (sender, value) =>
+        {
+          var text = format(sender, value);
+          if (sender.HeaderText == "Azimuth")
+            painted.Add(Tuple.Create((double)value, text));
+          return text;
+        };
+      }
+      grid.Refresh();
+      screen.Wait(() => painted.Count > 0, "the grid painted");
+      return painted.ToArray();
     }
 
     private static object Field(Screen screen, string name)

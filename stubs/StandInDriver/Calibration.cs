@@ -249,7 +249,7 @@ namespace Brimeto.Ssi.Driver.StandIn
 
       public abstract void Run(Container calibration, bool ignoreWarning, CancellationToken cancelled);
 
-      /// <summary>Waits in the state for the user's answer.</summary>
+      /// <summary>Waits in the state for the user's answer, then reports Completed once.</summary>
       /// <exception cref="OperationCanceledException">Cancel came, or the calibration was stopped.</exception>
       protected void AwaitConfirmation(CalibrationState waiting, CancellationToken cancelled)
       {
@@ -271,7 +271,8 @@ namespace Brimeto.Ssi.Driver.StandIn
           SetState(CalibrationState.Cancelled);
           throw new OperationCanceledException("The calibration was cancelled.");
         }
-        SetState(CalibrationState.Completed);
+        if (waiting != CalibrationState.Completed)
+          SetState(CalibrationState.Completed);
       }
 
       protected void SetState(CalibrationState state)

@@ -106,6 +106,7 @@ namespace SampleAppCE.Tests
         Ui.Find<Button>(result, "buttonOK").PerformClick();
         screen.WaitForStatus("CollimationError calibration ok");
         screen.Wait(() => types.Enabled, "the picker");
+        Assert.Equal(2, Ui.Find<ListView>(result, "listView").Items.Count);
       }
     }
 

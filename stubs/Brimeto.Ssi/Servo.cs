@@ -77,7 +77,7 @@ namespace Brimeto.Ssi.Interfaces.Servo
     public TurnToSettings(ITurnToParameter parameter, IEnumerable<ITurnToFeature> features)
     {
       Parameter = parameter;
-      Features = (features ?? Enumerable.Empty<ITurnToFeature>()).ToArray();
+      Features = features ?? Enumerable.Empty<ITurnToFeature>();
     }
 
     public ITurnToParameter Parameter { get; private set; }

@@ -198,6 +198,19 @@ namespace SampleAppCE.Tests
         Assert.StartsWith("Error while parsing parameter values.: ", screen.Messages[0]);
         Assert.StartsWith("Invalid Values: An angle is from 0 up to 360°.", screen.Messages[1]);
         Assert.Equal("Idle", screen.Find<TextBox>("textBoxTurnToState").Text);
+
+        // A speed or focus distance out of the instrument's range fails the turn itself.
+        screen.Find<ComboBox>("comboBoxParameterTypes").SelectedItem = TurnToParameterType.HorizontalAndVerticalAngle;
+        horizontal.Text = "10";
+        screen.Find<CheckBox>("checkBoxSpeed").Checked = true;
+        screen.Find<TextBox>("textBoxSpeed").Text = "90";
+        screen.Click("buttonTurnTo");
+        screen.WaitForStatus("Turn to failed (The telescope turns at most 45° a second.");
+        screen.Find<TextBox>("textBoxSpeed").Text = "45";
+        screen.Find<CheckBox>("checkBoxSlopeDistance").Checked = true;
+        screen.Find<TextBox>("textBoxSlopeDistance").Text = "0.5";
+        screen.Click("buttonTurnTo");
+        screen.WaitForStatus("Turn to failed (The telescope focuses from 1.5 m to 10000 m.");
       }
     }
 

@@ -72,8 +72,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
 		{
 			get
 			{
-				// Link types in display order. The enum's default value is listed as its own entry
-				// between Bluetooth and WiFi.
+				// Link types in display order.
 				return new[]
 					   {
 						   ConnectionType.Serial, 
@@ -81,7 +80,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
 						   ConnectionType.HandShake, 
 						   ConnectionType.Ftdi, 
 						   ConnectionType.Bluetooth, 
-						   default(ConnectionType), 
+						   ConnectionType.BluetoothRadio, 
 						   ConnectionType.WiFi, 
 						   ConnectionType.WiFiBeta
 					   };

@@ -56,16 +56,15 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
                     comboBoxConnectionType.Items.Add(connectionType);
                 }
             }
-            // The second entry is preselected only when there are at least two. Selecting it
-            // raises SelectedIndexChanged, which builds the settings control and enables Connect.
-            // With a single entry nothing is selected and Connect stays disabled.
-            if (comboBoxConnectionType.Items.Count > 1)
+            // The first entry is preselected. Selecting it raises SelectedIndexChanged, which
+            // builds the settings control and enables Connect.
+            if (comboBoxConnectionType.Items.Count > 0)
             {
-                comboBoxConnectionType.SelectedIndex = 1;
+                comboBoxConnectionType.SelectedIndex = 0;
             }
 
             // Started last, after the preselection. Unless the dialog is closed first, it closes
-            // with OK once the 1000 ms interval elapses.
+            // with OK once the 1000 ms interval elapses, if a settings control is there by then.
             timerTryConnect.Enabled = true;
         }
 
@@ -156,10 +155,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
 
             _connectionControl = MapConnectionTypeToControl(type, _sensor);
 
-            // For an unmapped type the panel stays empty and Connect keeps its previous enabled
-            // state.
+            // For an unmapped type the panel stays empty and Connect is disabled.
             if (_connectionControl == null)
             {
+                buttonConnect.Enabled = false;
                 return;
             }
 
@@ -202,7 +201,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
         {
             // Disabled first so the tick fires only once.
             timerTryConnect.Enabled = false;
-            CloseDialog(DialogResult.OK);
+            if (_connectionControl != null)
+            {
+                CloseDialog(DialogResult.OK);
+            }
         }
 
         #region Designer

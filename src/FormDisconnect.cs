@@ -26,10 +26,6 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
             // This guard leaves an empty list with no selection.
             if (comboBoxDisconnectMode.Items.Count > 0)
                 comboBoxDisconnectMode.SelectedIndex = 0;
-
-            // The dialog confirms itself with OK after the timer interval (500 ms) unless the user
-            // clicks first.
-            timerFunction.Enabled = true;
         }
 
 

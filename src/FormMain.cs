@@ -612,7 +612,9 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
               }
               else
               {                
-                SetState(State.Connected);
+                // Still connected, or still with the link down; an exit waits for the next one.
+                _bEnding = false;
+                SetState(_state);
               }
             }            
             break;
@@ -1016,6 +1018,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE
         btnStartTracking.Text = "Starting...";
         btnStartTracking.Refresh();
         ISsiPositioning positioning = _sensor.GetInterface<ISsiPositioning>();
+        positioning.NewPositioningObservations -= PositioningOnNewPositioningObservations;
         positioning.NewPositioningObservations += PositioningOnNewPositioningObservations;
 
         PositioningSettings positioningSettings = new PositioningSettings();

@@ -430,7 +430,7 @@ namespace pelrito
             // force into dd/mm/yyyy format
             string sOutput = dtIn.ToString("dd/MM/yyyy");
             if (bWithTime)
-                sOutput += dtIn.ToString("HH:mm:ss");
+                sOutput += dtIn.ToString(" HH:mm:ss");
             return sOutput;
 
         }

@@ -11,7 +11,7 @@ namespace SampleAppCE.Tests
   /// <summary>
   /// The program's main window, started as stubs/start.sh starts it: the stand-in driver where the
   /// program looks for its device driver, the device's documents folder, and the positions file.
-  /// The connect and disconnect dialogs close themselves.
+  /// The connect dialog closes itself; the disconnect dialog is answered with Disconnect.
   /// </summary>
   internal sealed class MainWindow : Ui
   {
@@ -45,7 +45,7 @@ namespace SampleAppCE.Tests
     /// <summary>The connect and disconnect dialogs as they were shown.</summary>
     public List<Form> Dialogs { get; private set; }
 
-    /// <summary>Runs on each dialog as it opens, before its own timer closes it.</summary>
+    /// <summary>Runs on each dialog as it opens, before it is closed.</summary>
     public Action<Form> OnDialog { get; set; }
 
     public ISensor Sensor
@@ -96,6 +96,10 @@ namespace SampleAppCE.Tests
       if (!_form.IsDisposed)
       {
         typeof(FormMain).GetField("_bEnding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_form, true);
+        // The form does not own its timers, so they would go on (start tracking, write timeout
+        // lines) after the form.
+        ((Timer)Field("timerFunction")).Enabled = false;
+        ((Timer)Field("timerTimeOut")).Enabled = false;
         _form.Dispose();
       }
     }
@@ -112,6 +116,8 @@ namespace SampleAppCE.Tests
       Dialogs.Add(form);
       if (OnDialog != null)
         OnDialog(form);
+      if (form is FormDisconnect && form.Visible)
+        Find<Button>(form, "buttonDisconnect").PerformClick();
     }
   }
 }

@@ -41,7 +41,7 @@ namespace SampleAppCE.Tests
     }
 
     [Fact]
-    public void TheFirstTickConnectsOverTheSecondOfferedType()
+    public void TheFirstTickConnectsOverTheFirstOfferedType()
     {
       using (var window = new MainWindow(null))
       {
@@ -56,7 +56,7 @@ namespace SampleAppCE.Tests
         window.WaitForStatus("Connected: Stand-in");
 
         Assert.Equal(new object[] { ConnectionType.Serial, ConnectionType.USB, ConnectionType.WiFi }, offered);
-        Assert.Equal(ConnectionType.USB, selected);
+        Assert.Equal(ConnectionType.Serial, selected);
         Assert.Equal("Disconnect", window.Control<Button>("buttonConnect").Text);
       }
     }
@@ -84,7 +84,7 @@ namespace SampleAppCE.Tests
         window.OnDialog = dialog => dialog.Controls.Find("textBoxSN", true).Single().Text = "X1";
         window.Wait(() => window.Messages.Any(), "the message");
 
-        Assert.Equal("Connect failed: No sensor with serial number X1 on USB.", window.Messages.Single());
+        Assert.Equal("Connect failed: No sensor with serial number X1 on Serial.", window.Messages.Single());
         window.Wait(() => window.Status == "Not connected", "not connected");
       }
     }
@@ -205,11 +205,17 @@ namespace SampleAppCE.Tests
         Assert.Equal(StreamingState.Stopped, window.Sensor.GetInterface<ISsiPositioning>().CurrentStreamingState);
 
         object[] modes = null;
-        window.OnDialog = dialog => modes = ((ComboBox)dialog.Controls.Find("comboBoxDisconnectMode", true).Single())
-                                              .Items.Cast<object>().ToArray();
+        var waited = false;
+        window.OnDialog = dialog =>
+        {
+          modes = ((ComboBox)dialog.Controls.Find("comboBoxDisconnectMode", true).Single()).Items.Cast<object>().ToArray();
+          window.Pump(1);
+          waited = dialog.Visible;
+        };
         window.Click("buttonConnect");
         window.Wait(() => window.Status == "Not connected", "the disconnect");
         Assert.Equal(window.Sensor.ListSupportedDisconnectModes().Cast<object>(), modes);
+        Assert.True(waited, "the disconnect dialog waits for the user");
         window.OnDialog = null;
 
         window.Click("buttonConnect");

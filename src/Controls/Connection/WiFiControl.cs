@@ -174,7 +174,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Connection
 			// 
 			this.numericPort.Location = new System.Drawing.Point(43, 24);
 			this.numericPort.Maximum = new decimal(new int[] {
-			65536,
+			65535,
 			0,
 			0,
 			0});

@@ -109,6 +109,10 @@ namespace SampleAppCE.Tests
         screen.WaitForStatus("Setting Satellite Mask ok");
         screen.Wait(() => Grid(screen).Length == 0, "no satellite above 90°");
 
+        minElevation.Text = "high";
+        screen.Click("btnSetMask");
+        Assert.StartsWith("Setting Satellite Mask failed (", screen.Status);
+
         minElevation.Text = "-5";
         screen.Find<CheckBox>("chkTrackGPS").Checked = false;
         screen.Click("btnSetMask");
@@ -148,6 +152,11 @@ namespace SampleAppCE.Tests
         serialNumber.Text = string.Empty;
         screen.Click("buttonSet");
         screen.Wait(() => screen.Status.Contains(" failed (An external antenna needs its serial number."), "the refusal");
+
+        types.SelectedItem = Brimeto.Ssi.Interfaces.Gnss.Antenna.AntennaType.Builtin;
+        screen.Click("buttonGet");
+        screen.Wait(() => serialNumber.Text == "SI000001", "the built-in antenna again");
+        Assert.False(screen.Find<Button>("buttonSet").Visible);
       }
     }
 
@@ -293,6 +302,11 @@ namespace SampleAppCE.Tests
         plate.Text = string.Empty;
         screen.Click("btnGetTectonicPlates");
         screen.Wait(() => plate.Text.StartsWith("GetTectonicPlate:"), "the refusal");
+
+        // The refusal stays in the plate box, and the next lookup still runs.
+        screen.Find<TextBox>("txtLat").Text = (53 * Math.PI / 180).ToString();
+        screen.Click("btnGetTectonicPlates");
+        screen.Wait(() => plates.Items.Count > 0, "the plates after the refusal");
       }
     }
 

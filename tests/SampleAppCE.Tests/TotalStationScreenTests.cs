@@ -107,6 +107,15 @@ namespace SampleAppCE.Tests
         screen.WaitForStatus("CollimationError calibration ok");
         screen.Wait(() => types.Enabled, "the picker");
         Assert.Equal(2, Ui.Find<ListView>(result, "listView").Items.Count);
+
+        // A second run lists the errors once more, in place of the first run's.
+        screen.Click("buttonRunCalibration");
+        screen.Wait(() => State(manual) == "WaitingForConfirmation", "the manual step again");
+        Ui.Find<Button>(manual, "buttonOK").PerformClick();
+        screen.Wait(() => State(automatic) == "WaitingForConfirmation", "the automatic step again");
+        Ui.Find<Button>(automatic, "buttonOK").PerformClick();
+        screen.Wait(() => State(result) == "Completed", "the result again");
+        Assert.Equal(2, Ui.Find<ListView>(result, "listView").Items.Count);
       }
     }
 
@@ -151,6 +160,10 @@ namespace SampleAppCE.Tests
         screen.Find<TextBox>("textBoxSlopeDistance").Text = "0.5";
         screen.Click("buttonFocus");
         screen.WaitForStatus("Change focus distance failed (The telescope focuses from 1.5 m to 10000 m.");
+
+        screen.Find<TextBox>("textBoxSlopeDistance").Text = "far";
+        screen.Click("buttonFocus");
+        Assert.StartsWith("Change focus distance failed (", screen.Status);
       }
     }
 

@@ -78,7 +78,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         /// </summary>
         private void ButtonGetOnClick(object sender, EventArgs e)
         {
-            var operation = "Getting " + comboBoxAntennaTypes.SelectedText;
+            var operation = "Getting " + comboBoxAntennaTypes.Text;
             SetStatusBegin(operation);
             try
             {
@@ -98,15 +98,16 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         {
             this.SafeInvoke(() =>
             {
-                var operation = "Getting " + comboBoxAntennaTypes.SelectedText;
+                var operation = "Getting " + comboBoxAntennaTypes.Text;
                 try
                 {
                     // EndGetAntenna rethrows any error of the read, which the catch below reports.
                     var antenna = _interface.EndGetAntenna(ar);
                     panel.Visible = true;
 
-                    // A built-in antenna's values are shown but cannot be edited. Only an external
-                    // antenna is kept for Set. Any other type leaves the fields as they were.
+                    // A built-in antenna's values are shown but cannot be edited, and Set is hidden.
+                    // Only an external antenna is kept for Set. Any other type leaves the fields as
+                    // they were.
                     switch (antenna.Type)
                     {
                         case AntennaType.Builtin:
@@ -115,6 +116,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
                             numericUpDownID.Enabled = false;
                             textBoxSN.Enabled = false;
                             textBoxSN.Text = internalAntenna.SerialNumber;
+                            buttonSet.Visible = false;
                             break;
                         case AntennaType.External:
                             _antennaExternal = (IAntennaExternal)antenna;
@@ -122,7 +124,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
                             numericUpDownID.Enabled = true;
                             textBoxSN.Enabled = true;
                             textBoxSN.Text = _antennaExternal.SerialNumber;
-                            // The Set button first becomes visible here, so _antennaExternal is
+                            // The Set button becomes visible only here, so _antennaExternal is
                             // always assigned before ButtonSetAntennaOnClick can run.
                             buttonSet.Visible = true;
                             break;
@@ -155,7 +157,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 
         private void ButtonSetAntennaOnClick(object sender, EventArgs e)
         {
-            var operation = "Setting " + comboBoxAntennaTypes.SelectedText;
+            var operation = "Setting " + comboBoxAntennaTypes.Text;
             SetStatusBegin(operation);
             try
             {
@@ -175,7 +177,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         {
             this.SafeInvoke(() =>
             {
-                var operation = "Setting " + comboBoxAntennaTypes.SelectedText;
+                var operation = "Setting " + comboBoxAntennaTypes.Text;
                 try
                 {
                     // EndSetAntenna rethrows a failure of the write, which the catch below

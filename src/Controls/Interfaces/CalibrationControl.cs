@@ -127,6 +127,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _interface.ActiveCalibrationTypeChanged -= InterfaceOnActiveCalibrationTypeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

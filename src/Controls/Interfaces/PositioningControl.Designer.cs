@@ -40,6 +40,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
             
             Graphics g = CreateGraphics();   // temporary Graphics object for size calculations at startup
             SizeF sizeName = g.MeasureString(new System.String('W',10), Font);
+            g.Dispose();
 
             System.Windows.Forms.DataGridTextBoxColumn numType;
             var nameType = new System.Windows.Forms.DataGridTextBoxColumn();

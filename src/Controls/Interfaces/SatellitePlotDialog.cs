@@ -58,8 +58,9 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Dialogs
 
 			Graphics graphics = panel.CreateGraphics();
 			graphics.FillRectangle(backgroundBrush, new Rectangle(panel.Location.X, panel.Location.Y, panel.Size.Width, panel.Height));
-			graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, size, size);
-			graphics.FillEllipse(new SolidBrush(Color.LightGray), 0, 0, size, size);
+			backgroundBrush.Dispose();
+			using (Brush brush = new SolidBrush(Color.White)) graphics.FillRectangle(brush, 0, 0, size, size);
+			using (Brush brush = new SolidBrush(Color.LightGray)) graphics.FillEllipse(brush, 0, 0, size, size);
 
 			for (int elevation = 0; elevation <= 90; elevation += 10)
 			{
@@ -74,9 +75,12 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Dialogs
 			// The rings are still drawn when no satellite list has been given.
 			if (satellites == null)
 			{
+				pen.Dispose();
+				graphics.Dispose();
 				return;
 			}
 
+			Brush textBrush = new SolidBrush(Color.Black);
 			foreach (ISatellite satellite in satellites.Where(s => s.Enabled))
 			{
 				// Math.Sin and Math.Cos take radians, so Azimuth and Elevation are used here as
@@ -89,10 +93,13 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Dialogs
 				graphics.DrawString(
 					satellite.SatelliteTypeChar.ToString(CultureInfo.CurrentCulture) + satellite.Number.ToString(CultureInfo.CurrentCulture),
 					Font,
-					new SolidBrush(Color.Black),
+					textBrush,
 					x + 1,
 					y + 1);
 			}
+			textBrush.Dispose();
+			pen.Dispose();
+			graphics.Dispose();
 		}
 	}
 }

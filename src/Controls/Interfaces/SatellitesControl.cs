@@ -233,6 +233,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         // Unsubscribing keeps the receiver interface from calling into a disposed control.
         this._interface.StreamingStateChanged -= this.OnStreamingStateChanged;
         this._interface.SatellitesUpdate -= this.InterfaceOnSatellitesUpdate;
+        if (_satellitePlotDialog != null)
+        {
+          _satellitePlotDialog.Dispose();
+        }
 
         if (components != null)
         {
@@ -295,11 +299,11 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         {
           this._interface.EndStopSatelliteStreaming(ar);
           this.SetStatusSuccess("Stop Satellites stream");
-          // The container is cleared before the repaint and the table rebuild, so both fall back
+          // The container is cleared before the table rebuild and the repaint, so both fall back
           // to the empty sequence and show no satellites after a stop.
           _lastSatellites = null;
-          this.SatellitePlotDialog.UpdateSatellitePainting();
           this.UpdateDataSet();
+          this.SatellitePlotDialog.UpdateSatellitePainting();
         }
         catch (Exception ex)
         {
@@ -339,7 +343,17 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         if (String.IsNullOrEmpty(txtMinElevation.Text))  {
           txtMinElevation.Text = _minElevationParameter.MinElevationMinimum.ToString(CultureInfo.CurrentCulture);  
         }
-        var minElevation = double.Parse(txtMinElevation.Text);
+        double minElevation;
+        try
+        {
+          minElevation = double.Parse(txtMinElevation.Text);
+        }
+        catch (Exception ex)
+        {
+          // Text that is not a number fails the operation, and no mask is sent.
+          this.SetStatusFail("Setting Satellite Mask", ex);
+          return;
+        }
         // The value is clamped to the receiver's range, and the box shows the clamped value. For
         // example, with a range of 0 to 90, an entry of -5 becomes 0 and 95 becomes 90.
         if (minElevation < _minElevationParameter.MinElevationMinimum) { 

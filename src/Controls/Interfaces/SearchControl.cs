@@ -169,10 +169,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 					break;
 				case State.Searching:
 					SetStatusBegin(cancleSearchString);
-					// The state moves to Stopping only after the cancel has been begun; its
-					// callback sets Idle.
-					_search.BeginCancelSearch(OnCancelSearchCompleted);
+					// The state moves to Stopping before the cancel is begun, so its callback's
+					// Idle comes last.
 					SetState(State.Stopping);
+					_search.BeginCancelSearch(OnCancelSearchCompleted);
 					break;
 				case State.Stopping:
 					//To early to cancel
@@ -249,10 +249,9 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
 
 			//Start search
 			SetStatusBegin(startSearchString);
-			_search.BeginSearch(searchParameter, OnSearchCompleted);
-			// Set after BeginSearch; if the callback runs first and sets Idle, this line
-			// overwrites it with Searching.
+			// Set before BeginSearch, so the callback's Idle comes last.
 			SetState(State.Searching);
+			_search.BeginSearch(searchParameter, OnSearchCompleted);
 		}
 
 		//Callback for async search

@@ -34,9 +34,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
             }
             catch (Exception ex)
             {
-                // The message text comes first, so the exception message appears as the dialog
-                // caption.
-                MessageBox.Show(@"Failed to get sensor properties", ex.Message);
+                MessageBox.Show(ex.Message, @"Failed to get sensor properties");
             }
         }
 

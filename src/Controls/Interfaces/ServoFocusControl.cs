@@ -113,13 +113,19 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces
         private void ButtonFocusOnClick(object sender, EventArgs e)
         {
             SetStatusBegin("Begin set Focus");
-            // Text that Parse rejects throws here, after the begin status is set and before any
-            // focus request is sent.
-            double distanceFeet = Units.Distances.Parse(textBoxSlopeDistance.Text);
-            // The parsed value is passed on unchanged. The result arrives later through
-            // OnFocusDistanceComplete.
-            _servoFocus.BeginSetFocusDistance(distanceFeet, 
-                new AsyncCallback(OnFocusDistanceComplete));
+            try
+            {
+                // Text that Parse rejects fails the operation before any focus request is sent.
+                double distanceFeet = Units.Distances.Parse(textBoxSlopeDistance.Text);
+                // The parsed value is passed on unchanged. The result arrives later through
+                // OnFocusDistanceComplete.
+                _servoFocus.BeginSetFocusDistance(distanceFeet, 
+                    new AsyncCallback(OnFocusDistanceComplete));
+            }
+            catch (Exception ex)
+            {
+                SetStatusFail(operation, ex);
+            }
         }
 
         private void OnFocusDistanceComplete(IAsyncResult asyncResult)

@@ -24,6 +24,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.Calibration
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing && (CalibrationStep != null))
+      {
+        CalibrationStep.StateChanged -= CalibrationStepOnStateChanged;
+      }
       if (disposing && (components != null))
       {
         components.Dispose();

@@ -21,6 +21,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.Calibration
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (CalibrationStep != null))
+            {
+                CalibrationStep.StateChanged -= CalibrationStepOnStateChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -136,11 +140,12 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.Calibration
 
         private void InitStep(CalibrationState state)
         {
-            // Only the Completed state fills the list; every other state only updates the state
-            // text box.
+            // Only the Completed state fills the list, anew each time; every other state only
+            // updates the state text box.
             if (state == CalibrationState.Completed)
             {
                 var step = (ICalibrationStepResult) CalibrationStep;
+                listView.Items.Clear();
 
                 // Each result type is optional and is checked before it is read, so the list stays
                 // empty when the step reports none of them.

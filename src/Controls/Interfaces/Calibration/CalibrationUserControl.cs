@@ -96,7 +96,11 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.Calibration
 
         private void PouplateSteps()
         {
+            // The old step controls are disposed once removed, which detaches them from their steps.
+            var oldStepControls = panelCalibrationStepControls.Controls.Cast<System.Windows.Forms.Control>().ToArray();
             panelCalibrationStepControls.Controls.Clear();
+            foreach (var oldStepControl in oldStepControls)
+                oldStepControl.Dispose();
 
             // With DockStyle.Top, the control added last ends up at the top, so adding in reverse
             // makes the steps display in their original order.

@@ -32,9 +32,14 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK
         private System.ComponentModel.IContainer components = null;
 
         private ICorrectionDataSourceRtxViaSatelliteSettings Settings { get; set; }
+        private ISsiPositioning _positioning;
 
         protected override void Dispose(bool disposing)
         {
+            if( disposing && ( _positioning != null ) )
+            {
+                _positioning.NewPositioningObservations -= positioning_NewPositioningObservations;
+            }
             if( disposing && ( components != null ) )
             {
                 components.Dispose();
@@ -200,6 +205,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK
                 return;
             CorrectionDataSourceRtxViaSatellite = csi;
 
+            _positioning = positioning;
             positioning.NewPositioningObservations += new EventHandler<PositioningObservationEventArgs>( positioning_NewPositioningObservations );
 
             // show the current settings
@@ -252,7 +258,7 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK
 
         private void btnGetTectonicPlates_Click( object sender, EventArgs e )
         {
-            ICorrectionDataSourceRtxViaSatelliteSettings settings = (ICorrectionDataSourceRtxViaSatelliteSettings) CorrectionDataSource;
+            ICorrectionDataSourceRtxViaSatelliteSettings settings = CorrectionDataSourceRtxViaSatellite;
 
             Coordinates coords = null;
             try

@@ -67,6 +67,10 @@ namespace Brimeto.Ssi.Samples.SampleAppCE.Controls.Interfaces.RTK
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Interface.XFillStateChanged -= Interface_XFillStateChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
